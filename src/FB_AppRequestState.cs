@@ -1,0 +1,8 @@
+/// <summary>
+/// Values follow declaration order from 0, so reordering changes stored numbers.
+/// </summary>
+public enum FB_AppRequestState
+{
+	Pending,
+	Deleted
+}

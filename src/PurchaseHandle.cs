@@ -1,0 +1,188 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+public class PurchaseHandle : MonoBehaviour, IStoreListener 
+{
+	private static IStoreController m_StoreController;          // The Unity Purchasing system.
+	private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
+
+	public static string kProductIDConsumable   = "consumable";
+	public static string kProductIDStarterPack  = "starterpack";
+	public static string kProductIDExtremePack  = "extremepack";
+	public static string kProductIDGamerPack    = "gamerpack";
+	public static string kProductIDNonConsumable   = "nonconsumable";
+	public static string kProductIDSubscription    = "subscription"; 
+
+	private static string kProductNameAppleSubscription =  "com.unity3d.subscription.new";
+	private static string kProductNameGooglePlaySubscription =  "com.unity3d.subscription.original"; 
+
+	void Awake()
+	{
+		if (m_StoreController == null)
+		{
+			InitializePurchasing();
+		}
+	}
+
+	public void InitializePurchasing() 
+	{
+		if (IsInitialized())
+		{
+			return;
+		}
+
+		var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+
+		builder.AddProduct(kProductIDConsumable, ProductType.Consumable);
+		builder.AddProduct(kProductIDStarterPack, ProductType.Consumable);
+		builder.AddProduct(kProductIDExtremePack, ProductType.Consumable);
+		builder.AddProduct(kProductIDGamerPack, ProductType.Consumable);
+		builder.AddProduct(kProductIDNonConsumable, ProductType.NonConsumable);
+
+		builder.AddProduct(kProductIDSubscription, ProductType.Subscription, new IDs(){
+			{ kProductNameAppleSubscription, AppleAppStore.Name },
+			{ kProductNameGooglePlaySubscription, GooglePlay.Name },
+		});
+		
+		UnityPurchasing.Initialize(this, builder);
+	}
+
+
+	private bool IsInitialized()
+	{
+		return (m_StoreController != null && m_StoreExtensionProvider != null);
+	}
+
+
+	public void BuyConsumable()
+	{
+		BuyProductID(kProductIDConsumable);
+	}
+		
+	public void BuyPack(String productNameID)
+	{
+		BuyProductID (productNameID);
+	}
+
+	public void BuyNonConsumable()
+	{
+		BuyProductID(kProductIDNonConsumable);
+	}
+
+	public void BuySubscription()
+	{
+		BuyProductID(kProductIDSubscription);
+	}
+		
+
+	private void BuyProductID(string productId)
+	{
+		if (IsInitialized())
+		{
+			Product product = m_StoreController.products.WithID(productId);
+			
+			if (product != null && product.availableToPurchase)
+			{
+				Debug.Log(string.Format("Purchasing product asychronously: '{0}'", product.definition.id));
+				m_StoreController.InitiatePurchase(product);
+			}
+			else
+			{
+				Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+			}
+		}
+		else
+		{
+			Debug.Log("BuyProductID FAIL. Not initialized.");
+		}
+	}
+
+
+	public void RestorePurchases()
+	{
+		if (!IsInitialized())
+		{
+			Debug.Log("RestorePurchases FAIL. Not initialized.");
+			return;
+		}
+
+		if (Application.platform == RuntimePlatform.IPhonePlayer || 
+			Application.platform == RuntimePlatform.OSXPlayer)
+		{
+			Debug.Log("RestorePurchases started ...");
+			var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
+			
+			apple.RestoreTransactions((result) => {
+				Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+			});
+		}
+		else
+		{
+			Debug.Log("RestorePurchases FAIL. Not supported on this platform. Current = " + Application.platform);
+		}
+	}
+
+	
+	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+	{
+		Debug.Log("OnInitialized: PASS");
+		m_StoreController = controller;
+		m_StoreExtensionProvider = extensions;
+	}
+	
+	
+	public void OnInitializeFailed(InitializationFailureReason error)
+	{
+		Debug.Log("OnInitializeFailed InitializationFailureReason:" + error);
+	}
+
+	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
+	{
+		if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable, StringComparison.Ordinal))
+		{
+			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+		}
+		else if (String.Equals (args.purchasedProduct.definition.id, kProductIDStarterPack, StringComparison.Ordinal)) {
+			Debug.Log (string.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			MasterCenter_IOS.Instance.BuyMoneyPack(0);
+		}
+		else if (String.Equals (args.purchasedProduct.definition.id, kProductIDExtremePack, StringComparison.Ordinal)) {
+			Debug.Log (string.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			MasterCenter_IOS.Instance.BuyMoneyPack(1);
+			MasterCenter_IOS.iRemoveAds = 1;
+			MasterCenter_IOS.Instance.HideBanner ();
+			PlayerPrefs.SetInt ("ContrerStrikeAds", MasterCenter_IOS.iRemoveAds);
+		}
+		else if(String.Equals(args.purchasedProduct.definition.id, kProductIDGamerPack, StringComparison.Ordinal)) {
+			Debug.Log (string.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			MasterCenter_IOS.Instance.BuyMoneyPack(2);
+			MasterCenter_IOS.iRemoveAds = 1;
+			MasterCenter_IOS.Instance.HideBanner ();
+			PlayerPrefs.SetInt ("ContrerStrikeAds", MasterCenter_IOS.iRemoveAds);
+
+		}
+
+		else if(String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable, StringComparison.Ordinal))
+		{
+			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+		}
+
+		else if (String.Equals(args.purchasedProduct.definition.id, kProductIDSubscription, StringComparison.Ordinal))
+		{
+			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+		}
+		else 
+		{
+			Debug.Log(string.Format("ProcessPurchase: FAIL. Unrecognized product: '{0}'", args.purchasedProduct.definition.id));
+		}
+
+		return PurchaseProcessingResult.Complete;
+	}
+	
+	
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+	{
+		Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
+	}
+}
