@@ -669,6 +669,7 @@ public class GameManager : MonoBehaviour
                         }
                         break;
                     case 9:
+                        valueString = string.Empty;
                         if (isWin && hero.GetComponent<HeroHealth>().currentHealth == hero.GetComponent<HeroHealth>().maxHealth)
                         {
                             starEnd[i].sprite = yellowStar;
@@ -680,7 +681,7 @@ public class GameManager : MonoBehaviour
                         }
                         break;
                     case 10:
-                        valueString += "";
+                        valueString = numberKillHeadshot + " / " + valueC;
                         if (isWin && numberKillHeadshot >= valueC)
                         {
                             starEnd[i].sprite = yellowStar;

@@ -133,7 +133,9 @@ public class HeroController : MonoBehaviour
                 {
                     listGun.Add(guns[indexGun + 1]);
                 }
-                listImplicitIndex.Add(indexGun + 1);
+                // The aim entry goes in only with its gun, so both lists stay in step.
+                if (listImplicitIndex.Count < listGun.Count)
+                    listImplicitIndex.Add(indexGun + 1);
             }
         }
      
