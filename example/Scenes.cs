@@ -130,7 +130,7 @@ public static class Scenes
         Box("WallNorth", map, new Vector3(0, 2, 40.5f), new Vector3(81, 4, 1));
         Box("WallSouth", map, new Vector3(0, 2, -40.5f), new Vector3(81, 4, 1));
         Box("WallWest", map, new Vector3(-40.5f, 2, 0), new Vector3(1, 4, 81));
-        Box("Ledge", map, new Vector3(-8, 6.25f, 8), new Vector3(4, 12.5f, 4));
+        Box("Ledge", map, new Vector3(-5, 6.25f, 0), new Vector3(4, 12.5f, 4));
         var killZone = Node("KillZone", map.transform, new Vector3(60, -20, 0), typeof(KillAll)).AddComponent<BoxCollider>();
         killZone.size = new Vector3(40, 4, 200);
         killZone.isTrigger = true;

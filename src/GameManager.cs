@@ -281,8 +281,8 @@ public class GameManager : MonoBehaviour
             EnemyAI enemyAI = enemyR.GetComponentInChildren<EnemyAI>();
                 
             // The modulo wraps the next waypoint index inside listPatrol. With 8 points, index 7
-            // gives 0.
-            enemyAI.indexPointCome = (randomIndex + 1) % listPatrol.Length;
+            // gives 0. randomIndex counts in listPatrolNoUse, so the point's own index is looked up.
+            enemyAI.indexPointCome = (System.Array.IndexOf(listPatrol, listPatrolNoUse[randomIndex]) + 1) % listPatrol.Length;
             enemyAI.pointTarget.position = listPatrol[enemyAI.indexPointCome].position;
             enemyAI.idEnemy = index;
             enemyAI.pointPatrol = listPatrol;
@@ -325,7 +325,7 @@ public class GameManager : MonoBehaviour
             enemy.transform.GetChild(0).position = listPatrolNoUse[index].position;
             EnemyAI enemyAi = enemy.GetComponentInChildren<EnemyAI>();
             EnemyHealth enemyHealth = enemy.GetComponentInChildren<EnemyHealth>();
-            enemyAi.indexPointCome = (index + 1) % listPatrol.Length;
+            enemyAi.indexPointCome = (System.Array.IndexOf(listPatrol, listPatrolNoUse[index]) + 1) % listPatrol.Length;
             enemyAi.pointTarget.position = listPatrol[enemyAi.indexPointCome].position;
             enemyAi.pointPatrol = listPatrol;
             enemyAi.hitchFire = Mathf.Clamp(enemyAi.hitchFire - 0.5f, 0.1f, 5f);

@@ -140,14 +140,19 @@ namespace UnityEngine
             }
         }
 
+        // Scripts made by another's Start are started in the same pass.
         static void StartPending()
         {
-            foreach (var mb in All<MonoBehaviour>())
+            for (int seen = -1; seen != version;)
             {
-                if (!mb.started && mb.isOn && mb.isActiveAndEnabled)
+                seen = version;
+                foreach (var mb in All<MonoBehaviour>())
                 {
-                    mb.started = true;
-                    Call(mb, "Start");
+                    if (!mb.started && mb.isOn && mb.isActiveAndEnabled)
+                    {
+                        mb.started = true;
+                        Call(mb, "Start");
+                    }
                 }
             }
         }

@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class RuleTests
+{
+    [Fact]
+    public void AfterNextMissionTheOtherEquippedGunAimsAtItsOwnPoint()
+    {
+        using var play = new Play(("FirstTime", 1), ("LockLevel0", 1), ("GunEquip1", -1), ("GunLock4", 1), ("GunEquip2", 4), ("IndexGunFreeNext", 3));
+        play.Do("click MainMenu.ClickGun 3", "click MainMenu.CLickBuy_or_EquipGun");
+        Assert.Equal(3, Play.Pref("GunEquip1"));
+        play.Mission(0);
+        play.Do("click GameManager.Click_KillAllBySystem", "click GameManager.Click_SelectBonus 0", "click GameManager.ClickNextMission",
+            "wait 6", "click GameManager.GamePlay", "click HeroController.ClickNextGun", "click HeroController.ClickImplicitGun");
+        Assert.Equal(Play.Find("AimPoint5").transform.position, Play.Find("Sniper Rifle").transform.position);
+    }
+
+    [Fact]
+    public void TheFullHealthRowShowsNoOtherGoalsCount()
+    {
+        using var play = new Play(("LockLevel2", 1));
+        play.Mission(2);
+        play.Do("click GameManager.Click_KillAllBySystem");
+        Assert.Equal(new[] { "0 / 3", "", "0 / 3", "" }, new[] { "MissionValue2", "MissionValue3", "MissionValue4", "MissionValue5" }.Select(Play.Text));
+    }
+
+    [Fact]
+    public void TheLastLevelOfMap1OpensMap2OnlyWith24Stars()
+    {
+        foreach (int stars in new[] { 2, 3 })
+        {
+            // Ten levels' stars and this win's one: 21 or 31.
+            using var play = new Play(Enumerable.Range(0, 12).Select(i => ("LockLevel" + i, 1)).Concat(Enumerable.Range(1, 10).Select(i => ("StarLevel" + i, stars))).ToArray());
+            play.Mission(11);
+            play.Do("click GameManager.Click_KillAllBySystem");
+            Assert.Equal(stars == 3, Play.Find("ButtonNextLevel").activeSelf);
+            Assert.Equal(stars == 3 ? 1 : 0, Play.Pref("LockMap1"));
+        }
+        using (var play = new Play(("LockLevel11", 1), ("LockMap1", 1)))
+        {
+            play.Mission(11);
+            play.Do("click GameManager.ClickNextMission", "wait 0.1");
+            Assert.Equal("Map2", SceneManager.GetActiveScene().name);
+            Assert.Equal((13, 2), (Play.Pref("LevelChoose"), Play.Pref("MapChoose")));
+        }
+    }
+}
