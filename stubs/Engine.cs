@@ -443,7 +443,7 @@ namespace UnityEngine
             foreach (var go in objects.Where(g => g.transform.parent is null && !g.kept).ToList()) DestroyNow(go);
             objects.RemoveAll(g => g.destroyed);
             doomed.RemoveAll(d => d.target.destroyed);
-            activeScene = new Scene(scenes[index].name, index);
+            activeScene = new Scene(scenes[index].name);
             int first = objects.Count;
             suspended++;
             try

@@ -197,7 +197,6 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         // 1 for zero, as in Unity.
         public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
         public static float Abs(float f) { return Math.Abs(f); }

@@ -98,8 +98,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1;
-        public bool useGravity = true;
         public bool isKinematic;
         public Vector3 velocity;
 
@@ -111,7 +109,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Engine.FrameSeconds);
+            velocity += force * (mode == ForceMode.Impulse ? 1 : Engine.FrameSeconds);
         }
 
         public void MovePosition(Vector3 position)
@@ -125,7 +123,7 @@ namespace UnityEngine
     {
         public float inertia = 1;
         public float angularDrag = 0.05f;
-        public float angularVelocity;
+        internal float angularVelocity;
 
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode)
         {
@@ -168,7 +166,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         // The Rigidbody's transform where the collider belongs to one, else the collider's own.
         public Transform transform { get { return collider.attachedRigidbody?.transform ?? collider.transform; } }
@@ -210,7 +207,7 @@ namespace UnityEngine
                 {
                     best = t;
                     hit = true;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, collider = c };
                 }
             }
             return hit;
@@ -229,7 +226,7 @@ namespace UnityEngine
             var solid = Live().Where(c => !c.isTrigger).ToList();
             foreach (var body in Engine.All<Rigidbody>().Where(b => !b.isKinematic && b.gameObject.activeInHierarchy))
             {
-                if (body.useGravity) body.velocity += gravity * dt;
+                body.velocity += gravity * dt;
                 body.transform.position += body.velocity * dt;
                 foreach (var own in body.gameObject.components.OfType<SphereCollider>().Where(s => !s.isTrigger))
                 {
