@@ -28,6 +28,8 @@ namespace UnityEngine
         }
         public static bool operator ==(Object a, Object b) { return Same(a, b); }
         public static bool operator !=(Object a, Object b) { return !Same(a, b); }
+        public override bool Equals(object other) { return other is Object o && Same(this, o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
