@@ -205,7 +205,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        internal static System.Random source = new System.Random(0);
+        // Seeded from the clock; Engine.Reset seeds it the same each time, so a restarted run repeats.
+        internal static System.Random source = new System.Random();
 
         // The upper bound is left out.
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
