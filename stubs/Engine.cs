@@ -352,11 +352,8 @@ namespace UnityEngine
             map[source.transform] = go.transform;
             foreach (var c in source.components.Where(c => !(c is Transform)))
             {
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                go.Attach(copy);
-                map[c] = copy;
+                map[c] = go.AddComponent(c.GetType());
             }
-            version++;
             foreach (var child in source.transform.children) CopyTree(child.gameObject, go.transform, map);
             return go;
         }

@@ -223,14 +223,16 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             foreach (var agent in Engine.All<NavMeshAgent>().Where(a => a.isActiveAndEnabled)) agent.Step(dt);
-            var solid = Live().Where(c => !c.isTrigger).ToList();
+            // Each live collider with the Rigidbody it belongs to, found once a step.
+            var live = Live().Select(c => (collider: c, body: c.attachedRigidbody)).ToList();
+            var solid = live.Where(c => !c.collider.isTrigger).ToList();
             foreach (var body in Engine.All<Rigidbody>().Where(b => !b.isKinematic && b.gameObject.activeInHierarchy))
             {
                 body.velocity += gravity * dt;
                 body.transform.position += body.velocity * dt;
                 foreach (var own in body.gameObject.components.OfType<SphereCollider>().Where(s => !s.isTrigger))
                 {
-                    foreach (var other in solid.Where(o => o.attachedRigidbody != body))
+                    foreach (var other in solid.Where(o => o.body != body).Select(o => o.collider))
                     {
                         Vector3 c = own.World, p = other.Closest(c), d = c - p;
                         if (d.magnitude >= own.radius) continue;
@@ -249,20 +251,19 @@ namespace UnityEngine
                 wheel.transform.localRotation = Quaternion.Euler(0, 0, wheel.angularVelocity * dt) * wheel.transform.localRotation;
                 wheel.angularVelocity /= 1 + dt * wheel.angularDrag;
             }
-            Triggers();
+            Triggers(live);
         }
 
         // OnTriggerEnter goes to both sides when a collider starts to overlap a trigger and one of
         // the two has a Rigidbody.
-        static void Triggers()
+        static void Triggers(List<(Collider collider, Rigidbody body)> live)
         {
             var now = new HashSet<(Collider, Collider)>();
-            var live = Live().ToList();
-            foreach (var trigger in live.Where(c => c.isTrigger))
+            foreach (var trigger in live.Where(c => c.collider.isTrigger))
             {
-                foreach (var other in live.Where(c => !c.isTrigger && (c.attachedRigidbody != null || trigger.attachedRigidbody != null)))
+                foreach (var other in live.Where(c => !c.collider.isTrigger && (c.body != null || trigger.body != null)))
                 {
-                    if (Overlap(trigger, other)) now.Add((trigger, other));
+                    if (Overlap(trigger.collider, other.collider)) now.Add((trigger.collider, other.collider));
                 }
             }
             foreach (var (trigger, other) in now.Where(pair => !touching.Contains(pair)).ToList())
