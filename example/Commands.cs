@@ -15,6 +15,9 @@ public static class Commands
 {
     public const string Help = "commands: click <Name>.<Method> [argument] | stick <x> <y> | turn <dx> <dy> | spin <dx> <dy> | key <KeyCode> | wait <seconds> | show";
 
+    // The scripts that the scenes' buttons call; no other script takes a click.
+    static readonly string[] buttonScripts = { "MainMenu", "GameManager", "HeroController" };
+
     // Runs one line; returns what to print, or null.
     public static string Execute(string line)
     {
@@ -55,16 +58,17 @@ public static class Commands
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
-    // The first component of that class in the scene, active or not, as a button's target would be.
+    // A control that is shown: the first of that class on an active object. A hidden one takes no touch.
     static T Find<T>() where T : Component
     {
-        return Engine.Objects.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        return Object.FindObjectOfType<T>();
     }
 
     static string Click(string target, string argument)
     {
         string[] parts = target.Split('.');
-        var component = Engine.Objects.Select(g => g.GetComponent(parts[0])).FirstOrDefault(c => c != null);
+        // The first script of that class in the scene, active or not, as a button's target would be.
+        var component = buttonScripts.Contains(parts[0]) ? Engine.Objects.Select(g => g.GetComponent(parts[0])).FirstOrDefault(c => c != null) : null;
         var method = component?.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
         if (method == null) return "no button " + target + (argument == null ? "" : " taking an argument") + " here";
         var parameter = method.GetParameters().FirstOrDefault();
@@ -126,6 +130,9 @@ public static class Commands
         {
             text.AppendLine("  " + label.transform.parent.name + "/" + label.name + ": " + label.text.Replace("\n", " "));
         }
+        var images = Object.FindObjectsOfType<Image>().Where(i => i.enabled)
+            .Select(i => i.transform.parent.name + "/" + i.name + (i.sprite != null ? "=" + i.sprite.name : ""));
+        text.AppendLine("images: " + string.Join(", ", images));
         var menu = Object.FindObjectOfType<MainMenu>();
         if (menu != null) text.AppendLine("menu open: " + string.Join(", ", menu.GetComponent<Animator>().TrueBools));
         var hero = Object.FindObjectOfType<HeroHealth>();

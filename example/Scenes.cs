@@ -123,15 +123,16 @@ public static class Scenes
         Text time = Label("Time", canvas);
         time.gameObject.SetActive(false);
 
-        // The map: ground and walls to shoot at, a ledge to fall from, and a kill zone below the open
-        // edge at x = 40.
+        // The map: ground and walls to shoot at, a ledge, a lower floor 12.5 below the ground's open
+        // edge at x = 40 to fall to, and a kill zone below that floor's open edge at x = 60.
         var map = new GameObject("Map");
         Box("Ground", map, new Vector3(0, -0.5f, 0), new Vector3(80, 1, 80));
         Box("WallNorth", map, new Vector3(0, 2, 40.5f), new Vector3(81, 4, 1));
         Box("WallSouth", map, new Vector3(0, 2, -40.5f), new Vector3(81, 4, 1));
         Box("WallWest", map, new Vector3(-40.5f, 2, 0), new Vector3(1, 4, 81));
         Box("Ledge", map, new Vector3(-5, 6.25f, 0), new Vector3(4, 12.5f, 4));
-        var killZone = Node("KillZone", map.transform, new Vector3(60, -20, 0), typeof(KillAll)).AddComponent<BoxCollider>();
+        Box("LowerFloor", map, new Vector3(50, -13, 0), new Vector3(20, 1, 200));
+        var killZone = Node("KillZone", map.transform, new Vector3(80, -35, 0), typeof(KillAll)).AddComponent<BoxCollider>();
         killZone.size = new Vector3(40, 4, 200);
         killZone.isTrigger = true;
         Engine.MakePrefab(map);

@@ -17,10 +17,10 @@ public class MapTests
 
     static Camera Camera(string name) { return Play.Find(name).GetComponent<Camera>(); }
 
-    // Falls past the open edge into the kill zone.
+    // Falls past the lower floor's open edge into the kill zone.
     static void Jump(Play play)
     {
-        Play.Hero.transform.position = new Vector3(41, 0, 0);
+        Play.Hero.transform.position = new Vector3(61, -12.5f, 0);
         play.Do("wait 3");
     }
 
