@@ -39,13 +39,6 @@ public class EnemyAI : MonoBehaviour
     private float timeLook;
     private float timeFire;
 
-    void OnEnable()
-    {
-        stateEnemy = EnemyState.Going_to_point_patrol;
-        timeLook = 0;
-        timeFire = 0;
-    }
-
     void Start()
     {
         agent = GetComponent<UnityEngine.NavMeshAgent>();
@@ -56,6 +49,15 @@ public class EnemyAI : MonoBehaviour
 
     void Update()
     {
+        // A dead enemy's agent is disabled, and a disabled agent takes no destination. It waits in
+        // the state it starts with until RespawnEnemy enables the agent again.
+        if (!agent.enabled)
+        {
+            stateEnemy = EnemyState.Going_to_point_patrol;
+            timeLook = 0;
+            timeFire = 0;
+            return;
+        }
         Vector3 toHero = hero.transform.position - transform.position;
         toHero.y = 0;
         // Enemies only notice and shoot the hero while a match is on and the hero lives.

@@ -1,22 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// Enemy health. A kill is reported to GameManager once; the enemy's root is then deactivated until
-/// RespawnEnemy brings it back.
+/// Enemy health. A kill is reported to GameManager once; the dead enemy then stays in the scene, out
+/// of play, until RespawnEnemy enables its NavMeshAgent again.
 /// </summary>
 public class EnemyHealth : MonoBehaviour
 {
     public int maxHealth;
     // Set during a grenade blast so an enemy with several colliders in range is hit once.
     public bool isTakeDame;
+    public bool isDie;
     private int currentHealth;
-    private bool isDie;
+    private UnityEngine.NavMeshAgent agent;
 
-    void OnEnable()
+    void Awake()
     {
-        // Full health on every respawn, with the maxHealth that RespawnEnemy raised.
+        agent = GetComponent<UnityEngine.NavMeshAgent>();
         currentHealth = maxHealth;
-        isDie = false;
+    }
+
+    void Update()
+    {
+        // RespawnEnemy enables the agent again: back in play, at the maxHealth that it raised.
+        if (isDie && agent.enabled)
+        {
+            isDie = false;
+            currentHealth = maxHealth;
+            SetCollidersEnabled(true);
+        }
     }
 
     /// <summary>
@@ -31,15 +42,25 @@ public class EnemyHealth : MonoBehaviour
         currentHealth -= dame;
         if (currentHealth <= 0)
         {
+            // Its objects stay active, so RespawnEnemy and the kill-all calls still reach it. With
+            // its colliders off, shots, blasts and patrol triggers pass it by.
             isDie = true;
-            GetComponent<UnityEngine.NavMeshAgent>().enabled = false;
+            agent.enabled = false;
+            SetCollidersEnabled(false);
             GameManager.Instance.MissionKilled(point, type);
-            transform.parent.gameObject.SetActive(false);
         }
         else
         {
             // A hit enemy goes to where the hero is.
             GetComponent<EnemyAI>().GoToHero();
+        }
+    }
+
+    private void SetCollidersEnabled(bool isEnabled)
+    {
+        foreach (Collider col in GetComponentsInChildren<Collider>())
+        {
+            col.enabled = isEnabled;
         }
     }
 }

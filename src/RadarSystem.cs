@@ -17,7 +17,7 @@ public class RadarSystem : MonoBehaviour
 
     void Update()
     {
-        EnemyHealth[] enemies = FindObjectsOfType<EnemyHealth>();
+        EnemyHealth[] enemies = System.Array.FindAll(FindObjectsOfType<EnemyHealth>(), enemy => !enemy.isDie);
         float radius = GetComponent<Image>().rectTransform.sizeDelta.x / 2;
         for (int i = 0; i < blips.Length; i++)
         {

@@ -136,17 +136,16 @@ namespace UnityEngine
             return components.FirstOrDefault(c => c.GetType().Name == type);
         }
 
-        // Searches the whole hierarchy, inactive children too.
+        // The object itself, then its children depth first, on active objects only, as in Unity.
         public T GetComponentInChildren<T>()
         {
-            var own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (var child in transform.children)
-            {
-                var found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
+            return GetComponentsInChildren<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            if (!activeInHierarchy) return new T[0];
+            return components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
         }
 
         public T GetComponentInParent<T>()
@@ -169,6 +168,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
     }
 

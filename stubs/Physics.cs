@@ -16,6 +16,8 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool isTrigger;
+        // A disabled collider takes no part in raycasts, overlaps or triggers.
+        public bool enabled { get; set; } = true;
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
@@ -191,7 +193,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider> Live()
         {
-            return Engine.All<Collider>().Where(c => c.gameObject.activeInHierarchy);
+            return Engine.All<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

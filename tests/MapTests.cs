@@ -289,15 +289,24 @@ public class MapTests
             play.Do("click GameManager.GamePlay", "click GameManager.Click_KillAllBySystem");
             Assert.Equal("Kill : 6", Play.Text("Time"));
             Assert.Empty(Play.Enemies);
-            play.Do("wait 5");
+            play.Do("wait 5.1");
             HeadForTheNextPoints(6);
             Assert.Equal(before.Select(b => (b.hitchFire - 0.5f, b.enemyDam + 3)), ai.Select(a => (a.hitchFire, a.enemyDam)));
             Assert.All(Play.Enemies, e => Assert.Equal(120, e.GetComponent<EnemyHealth>().maxHealth));
+            // Back in play at full, raised health: two knife hits leave it standing, and it shoots.
+            var enemy = Play.Enemies[0];
+            Play.Place(enemy, new Vector3(0, 0, 2.5f));
+            Fire(play, 2);
+            play.Do("wait 1");
+            Assert.Contains(enemy, Play.Enemies);
+            Assert.True(Play.Hero.currentHealth < 100);
+            Fire(play, 1);
+            Assert.DoesNotContain(enemy, Play.Enemies);
             Jump(play);
             play.Do("click GameManager.ClickCloseSaveMe");
-            Assert.Equal(new[] { "6", "6" }, new[] { "Score", "HighScore" }.Select(Play.Text));
+            Assert.Equal(new[] { "7", "7" }, new[] { "Score", "HighScore" }.Select(Play.Text));
             Assert.True(Play.Find("NewBest").GetComponent<Text>().enabled);
-            Assert.Equal(6, Play.Pref("HightScore"));
+            Assert.Equal(7, Play.Pref("HightScore"));
         }
         using (var play = new Play(("HightScore", 10)))
         {
@@ -373,8 +382,13 @@ public class MapTests
         play.Mission(0);
         Play.Place(Play.Enemies[0], new Vector3(0, 0, 2.5f));
         Fire(play, 2);
+        // The dead enemy beside the hero neither shoots nor shows on the radar.
+        play.Do("wait 3");
+        Assert.Equal(100, Play.Hero.currentHealth);
+        Assert.Equal(4, Engine.Objects.Count(g => g.name.StartsWith("Blip") && g.activeInHierarchy));
         play.Do("click GameManager.Click_KillAllBySystem");
         Assert.Empty(Play.Enemies);
+        Assert.Equal("0 / 5", Play.Text("NumberEnemy"));
         Assert.Equal((1000 + 50 + 5 * 10, 1), (Play.Pref("TotalCoin"), Play.Pref("TotalStar")));
     }
 }

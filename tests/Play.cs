@@ -69,7 +69,7 @@ public sealed class Play : IDisposable
     // The living enemies' bodies.
     public static GameObject[] Enemies
     {
-        get { return UnityEngine.Object.FindObjectsOfType<EnemyHealth>().Select(e => e.gameObject).ToArray(); }
+        get { return UnityEngine.Object.FindObjectsOfType<EnemyHealth>().Where(e => !e.isDie).Select(e => e.gameObject).ToArray(); }
     }
 
     // Sets an enemy down at a point, as RespawnEnemy places one.
