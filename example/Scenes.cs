@@ -162,8 +162,10 @@ public static class Scenes
         var grenade = new GameObject("Grenade", typeof(Rigidbody), typeof(SphereCollider), typeof(AudioSource));
         grenade.GetComponent<SphereCollider>().radius = 0.1f;
         grenade.GetComponent<AudioSource>().clip = Sound("explosion", 2);
+        // 120 damage at the blast and 70 less at its rim: an enemy (100 health) beside it dies, one 3 m
+        // off does not.
         Set(grenade.AddComponent<GrenadeController>(), "boomEffect", Engine.MakePrefab(new GameObject("Explosion")),
-            "dameBoom", 100f, "time", 2f, "radius", 6f);
+            "dameBoom", 120f, "time", 2f, "radius", 6f);
         Engine.MakePrefab(grenade);
 
         // The hero stands on its sphere's bottom; the turn rig is turned by the pad and followed by

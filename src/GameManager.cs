@@ -468,11 +468,18 @@ public class GameManager : MonoBehaviour
         {
             if (isEndlessMode)
             {
+                int numberKillBefore = numberKillAll;
                 foreach (var enNow in listEnemy)
                 {
                     // In endless mode a revive also clears the field: every current enemy is dealt
                     // 1000 damage, recorded as a pistol kill.
                     enNow.GetComponentInChildren<EnemyHealth>().TakeDame(0, 1000, WeaponDetails.GunType.Pistol);
+                }
+                // The last of those kills starts RespawnEnemy. With no enemy alive, the wave was
+                // already cleared, and its RespawnEnemy that ShowSaveMe stopped starts again.
+                if (numberKillAll == numberKillBefore)
+                {
+                    StartCoroutine(RespawnEnemy());
                 }
             }
             // ShowSaveMe stopped all coroutines, so the countdown restarts here from the full

@@ -45,11 +45,11 @@ public class GrenadeController : MonoBehaviour
             if (eneHealth != null && eneHealth.isTakeDame == false)
             {
                 //tinh dame bị giảm dần theo khoảng cách
-                var distance = Mathf.Abs(location.x - eneHealth.transform.position.x);
+                var distance = (location - eneHealth.transform.position).magnitude;
                 if (distance != 0)
                 {
-                    // Damage drops by up to 70 across the radius, measured on x only. With 100
-                    // damage and radius 5, an enemy 2.5 away takes 65.
+                    // Damage drops by up to 70 across the radius. With 100 damage and radius 5, an
+                    // enemy 2.5 away takes 65.
                     damage = (float)dameBoom - 70 * (distance / radius);
                 }
                 eneHealth.TakeDame(2,Mathf.RoundToInt(damage), WeaponDetails.GunType.Grenade);

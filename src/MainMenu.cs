@@ -498,9 +498,9 @@ public class MainMenu : MonoBehaviour {
 	public void CLickBuy_or_EquipGun() {
 		audi.Stop ();
 		audi.Play ();
-		// The bonus gun skips the level gate and the price check and goes straight to equip or
-		// unequip.
-		if (levelUnlock >= detail.levelUnlock || indexCurrentGun == indexGunFreeByBonus) {
+		// An owned gun skips the level gate, as SetDetailGun shows it. The bonus gun skips the level
+		// gate and the price check and goes straight to equip or unequip.
+		if (levelUnlock >= detail.levelUnlock || indexCurrentGun == indexGunFreeByBonus || PlayerPrefs.GetInt ("GunLock" + indexCurrentGun, 0) == 1) {
 			if (PlayerPrefs.GetInt ("GunLock" + indexCurrentGun, 0) == 0 && indexCurrentGun != indexGunFreeByBonus) {
 				if (MasterCenter_IOS.Instance.gametotalcoin >= detail.priceGun) {
 					textBuyGun.text = "EQUIP";

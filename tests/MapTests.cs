@@ -18,7 +18,7 @@ public class MapTests
     static Camera Camera(string name) { return Play.Find(name).GetComponent<Camera>(); }
 
     // Falls past the lower floor's open edge into the kill zone.
-    static void Jump(Play play)
+    public static void Jump(Play play)
     {
         Play.Hero.transform.position = new Vector3(61, -12.5f, 0);
         play.Do("wait 3");

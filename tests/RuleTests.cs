@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -44,5 +45,39 @@ public class RuleTests
             Assert.Equal("Map2", SceneManager.GetActiveScene().name);
             Assert.Equal((13, 2), (Play.Pref("LevelChoose"), Play.Pref("MapChoose")));
         }
+    }
+
+    [Fact]
+    public void AGrenadeHurtsLessWithDistanceInEveryDirection()
+    {
+        using var play = new Play();
+        play.Mission(0);
+        var enemy = Play.Enemies[0];
+        play.Do("click HeroController.ClickThrowGrenade", "wait 2");
+        Vector3 blast = Engine.Objects.Single(g => g.name == "Grenade(Clone)").transform.position;
+        // Straight north of the blast, well inside its radius but too far off for a kill.
+        Play.Place(enemy, new Vector3(blast.x, 0, blast.z + 5));
+        play.Do("wait 0.6");
+        Assert.Contains(enemy, Play.Enemies);
+    }
+
+    [Fact]
+    public void AnOwnedGunEquipsBeforeItsLevelIsReached()
+    {
+        using var play = new Play(("GunLock11", 1));
+        play.Do("click MainMenu.ClickGun 11");
+        Assert.Equal("EQUIP", Play.Text("BuyGun"));
+        play.Do("click MainMenu.CLickBuy_or_EquipGun");
+        Assert.Equal(11, Play.Pref("GunEquip2"));
+    }
+
+    [Fact]
+    public void AnEndlessReviveWhileTheWaveIsAwayStillBringsItBack()
+    {
+        using var play = new Play(("SaveMeFree", 1));
+        play.Do("click MainMenu.ClickEndlessMode 1", "wait 6", "click GameManager.GamePlay", "click GameManager.Click_KillAllBySystem");
+        MapTests.Jump(play);
+        play.Do("click GameManager.ClickSaveMe", "wait 5.1");
+        Assert.Equal(6, Play.Enemies.Length);
     }
 }
