@@ -17,13 +17,6 @@ public class MapTests
 
     static Camera Camera(string name) { return Play.Find(name).GetComponent<Camera>(); }
 
-    // Falls past the lower floor's open edge into the kill zone.
-    public static void Jump(Play play)
-    {
-        Play.Hero.transform.position = new Vector3(61, -12.5f, 0);
-        play.Do("wait 3");
-    }
-
     // Each living enemy stands on its own patrol point and heads for the one after it.
     static void HeadForTheNextPoints(int count)
     {
@@ -85,7 +78,7 @@ public class MapTests
         hero.position = new Vector3(-5, 12.5f, 0);
         play.Do("wait 0.2", "stick 0 -150", "wait 1", "stick 0 0", "wait 2");
         Assert.Equal(76, Play.Hero.currentHealth);
-        Jump(play);
+        play.Jump();
         Assert.Equal(0, Play.Hero.currentHealth);
         Assert.True(Play.Shown("PanelSaveMe"));
     }
@@ -236,7 +229,7 @@ public class MapTests
         using (var play = new Play(("FirstTime", 1), ("LockLevel0", 1), ("TotalCoin", 6000)))
         {
             play.Mission(0);
-            Jump(play);
+            play.Jump();
             play.Do("click GameManager.ClickSaveMe");
             Assert.Equal((100, 1000, 1000), (Play.Hero.currentHealth, Play.Coins, Play.Pref("TotalCoin")));
             Assert.True(Play.Shown("PanelPlay") && !Play.Shown("PanelSaveMe"));
@@ -244,7 +237,7 @@ public class MapTests
         using (var play = new Play())
         {
             play.Mission(0);
-            Jump(play);
+            play.Jump();
             play.Do("click GameManager.ClickSaveMe");
             Assert.True(Play.Shown("PanelInApp"));
             play.Do("click GameManager.ClickCancelInapp", "click GameManager.ClickCloseSaveMe");
@@ -302,7 +295,7 @@ public class MapTests
             Assert.True(Play.Hero.currentHealth < 100);
             Fire(play, 1);
             Assert.DoesNotContain(enemy, Play.Enemies);
-            Jump(play);
+            play.Jump();
             play.Do("click GameManager.ClickCloseSaveMe");
             Assert.Equal(new[] { "7", "7" }, new[] { "Score", "HighScore" }.Select(Play.Text));
             Assert.True(Play.Find("NewBest").GetComponent<Text>().enabled);
@@ -311,7 +304,7 @@ public class MapTests
         using (var play = new Play(("HightScore", 10)))
         {
             play.Do("click MainMenu.ClickEndlessMode 1", "wait 6", "click GameManager.GamePlay");
-            Jump(play);
+            play.Jump();
             play.Do("click GameManager.ClickCloseSaveMe");
             Assert.Equal(new[] { "0", "10" }, new[] { "Score", "HighScore" }.Select(Play.Text));
             Assert.False(Play.Find("NewBest").GetComponent<Text>().enabled);

@@ -48,6 +48,13 @@ public sealed class Play : IDisposable
         Do("click MainMenu.ClickLevel " + slot, "wait 6", "click GameManager.GamePlay", "wait 0.1");
     }
 
+    // Falls past the lower floor's open edge into the kill zone.
+    public void Jump()
+    {
+        Hero.transform.position = new Vector3(61, -12.5f, 0);
+        Do("wait 3");
+    }
+
     public static T Get<T>() where T : Component
     {
         return Engine.Objects.Select(g => g.GetComponent<T>()).First(c => c != null);

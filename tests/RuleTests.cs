@@ -76,7 +76,7 @@ public class RuleTests
     {
         using var play = new Play(("SaveMeFree", 1));
         play.Do("click MainMenu.ClickEndlessMode 1", "wait 6", "click GameManager.GamePlay", "click GameManager.Click_KillAllBySystem");
-        MapTests.Jump(play);
+        play.Jump();
         play.Do("click GameManager.ClickSaveMe", "wait 5.1");
         Assert.Equal(6, Play.Enemies.Length);
     }
