@@ -155,10 +155,11 @@ public class GameManager : MonoBehaviour
         }
         else
         {
+            // Set before SpawnEnemy, so endless enemies are not scaled as a mission.
+            isEndlessMode = true;
             numberEnemy = PlayerPrefs.GetInt("Number Enemy Endless Map " + PlayerPrefs.GetInt("MapChoose", 0), 0);
             SpawnEnemy();
             yield return new WaitForSeconds(5);
-            isEndlessMode = true;
             btnStartEndless.SetActive(true);
             panelMissionStart.SetActive(false);
             uiManager.SetTime("Kill : " + numberKillAll);

@@ -46,13 +46,15 @@ public class GrenadeController : MonoBehaviour
             {
                 //tinh dame bị giảm dần theo khoảng cách
                 var distance = (location - eneHealth.transform.position).magnitude;
+                // Each enemy starts from the full damage, not from the last one's.
+                float dameEnemy = damage;
                 if (distance != 0)
                 {
                     // Damage drops by up to 70 across the radius. With 100 damage and radius 5, an
                     // enemy 2.5 away takes 65.
-                    damage = (float)dameBoom - 70 * (distance / radius);
+                    dameEnemy = (float)dameBoom - 70 * (distance / radius);
                 }
-                eneHealth.TakeDame(2,Mathf.RoundToInt(damage), WeaponDetails.GunType.Grenade);
+                eneHealth.TakeDame(2,Mathf.RoundToInt(dameEnemy), WeaponDetails.GunType.Grenade);
                 eneHealth.isTakeDame = true;
             }
 

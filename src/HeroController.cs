@@ -228,9 +228,10 @@ public class HeroController : MonoBehaviour
                     angleFireX -= Time.deltaTime;
                     angleFireY -= Time.deltaTime;
                 }
+                // Built-up recoil recovers toward zero.
                 if (rotationViewX < -detailGun.hitchViewX)
                 {
-                    rotationViewX -= Time.deltaTime;
+                    rotationViewX += Time.deltaTime;
                 }
             }
         }
@@ -356,12 +357,12 @@ public class HeroController : MonoBehaviour
                     {
                         animLeg.SetBool("Forward", false);
                         animLeg.SetBool("Left", true);
-                     
+                        animLeg.SetBool("Right", false);
                     }
                     else
                     {
                         animLeg.SetBool("Forward", false);
-                        
+                        animLeg.SetBool("Left", false);
                         animLeg.SetBool("Right", true);
                     }
                 }

@@ -122,7 +122,7 @@ public class MainMenu : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("TotalStar", totalStar);
 		// lockMapEndlessMap1 hides from 13 unlocked levels and lockMapEndlessMap2 from 25. These
-		// overlays are visual only; ClickEndlessMode checks levelUnlock itself.
+		// overlays are visual only; ClickEndlessMode checks levelUnlock itself, at the same counts.
 		if (levelUnlock >= 25) {
 			lockMapEndlessMap1.SetActive (false);
 			lockMapEndlessMap2.SetActive (false);
@@ -274,7 +274,7 @@ public class MainMenu : MonoBehaviour {
 			UnityEngine.SceneManagement.SceneManager.LoadScene (_index);
 			break;
 		case 2:
-			if (levelUnlock >= 11) {
+			if (levelUnlock >= 13) {
 				PlayerPrefs.SetInt ("EndlessMode", 1);
 				PlayerPrefs.SetInt("MapChoose", _index);
 				imgLoading.gameObject.SetActive (true);
@@ -283,7 +283,7 @@ public class MainMenu : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if(levelUnlock >= 23) {
+			if(levelUnlock >= 25) {
 				PlayerPrefs.SetInt ("EndlessMode", 1);
 				PlayerPrefs.SetInt("MapChoose", _index);
 				imgLoading.gameObject.SetActive (true);
@@ -399,8 +399,11 @@ public class MainMenu : MonoBehaviour {
 	public void ClickGunEquip(int _index) {
 		audi.Stop ();
 		audi.Play ();
-		// _index is an equip slot from 1 to 3, and the gun index stored there is selected.
-		ClickGun (PlayerPrefs.GetInt ("GunEquip" + _index, 0));
+		// _index is an equip slot from 1 to 3, and the gun index stored there is selected. An empty
+		// slot holds -1 and selects nothing.
+		if (PlayerPrefs.GetInt ("GunEquip" + _index, -1) != -1) {
+			ClickGun (PlayerPrefs.GetInt ("GunEquip" + _index, 0));
+		}
 	}
 
 
@@ -410,11 +413,14 @@ public class MainMenu : MonoBehaviour {
 	private void SetDetailGun() {
 		detail = guns [indexCurrentGun].GetComponent<WeaponDetails> ();
 		// The bonus gun is shown with full ammo. Its saved ammo is copied to MaxAmmoStartOld
-		// before being overwritten, so SetGuntoNotFree can put it back later.
+		// before being overwritten, so SetGuntoNotFree can put it back later. The copy is made
+		// once, as a second look would copy the full ammo.
 		if (indexCurrentGun == indexGunFreeByBonus) {
 			textPriceGun.text = "Free and full ammo in next lv";
 			detail.maxAmmoStart = detail.totalAmmo;
-			PlayerPrefs.SetInt ("MaxAmmoStartOld", PlayerPrefs.GetInt ("MaxAmmoStart" + detail.idGun, detail.maxAmmoPerClip * 4));
+			if (!PlayerPrefs.HasKey ("MaxAmmoStartOld")) {
+				PlayerPrefs.SetInt ("MaxAmmoStartOld", PlayerPrefs.GetInt ("MaxAmmoStart" + detail.idGun, detail.maxAmmoPerClip * 4));
+			}
 			PlayerPrefs.SetInt ("MaxAmmoStart" + detail.idGun, detail.totalAmmo);
 			textBuyAmmo.transform.parent.gameObject.SetActive (false);
 			if (indexCurrentGun == PlayerPrefs.GetInt ("GunEquip1", -1) || indexCurrentGun == PlayerPrefs.GetInt ("GunEquip2", -1) || indexCurrentGun == PlayerPrefs.GetInt ("GunEquip3", -1)) {
@@ -629,8 +635,8 @@ public class MainMenu : MonoBehaviour {
 
 	/// <summary>
 	/// Revokes the free bonus gun once its level has been played. It clears only the first equip
-	/// slot holding that gun, restores the ammo saved in MaxAmmoStartOld, then resets the marker so
-	/// this runs once.
+	/// slot holding that gun, restores the ammo saved in MaxAmmoStartOld (a gun never shown at full
+	/// ammo keeps its own), then clears the copy and resets the marker so this runs once.
 	/// </summary>
 	private void SetGuntoNotFree() {
 		int indexGunFree = PlayerPrefs.GetInt ("IndexGunFreeLast", -1);
@@ -643,7 +649,8 @@ public class MainMenu : MonoBehaviour {
 				PlayerPrefs.SetInt ("GunEquip3", -1);
 			}
 			detail = guns[indexGunFree].GetComponent<WeaponDetails> ();
-			PlayerPrefs.SetInt ("MaxAmmoStart" + detail.idGun, PlayerPrefs.GetInt ("MaxAmmoStartOld", 0));
+			PlayerPrefs.SetInt ("MaxAmmoStart" + detail.idGun, PlayerPrefs.GetInt ("MaxAmmoStartOld", PlayerPrefs.GetInt ("MaxAmmoStart" + detail.idGun, detail.maxAmmoPerClip * 4)));
+			PlayerPrefs.DeleteKey ("MaxAmmoStartOld");
 			PlayerPrefs.SetInt ("IndexGunFreeLast", -1);
 		}
 	}

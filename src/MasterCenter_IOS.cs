@@ -119,6 +119,10 @@ public class MasterCenter_IOS : MonoBehaviour {
 	/// Requests the admob interstitial.
 	/// </summary>
 	private void RequestAdmobInterstitial() {
+		// The interstitial it replaces is destroyed, so its native resources are released.
+		if (AdmobInterstitial != null) {
+			AdmobInterstitial.Destroy ();
+		}
 		AdmobInterstitial = new InterstitialAd (admobFullAdsId);
 		AdmobInterstitial.LoadAd(createAdmobRequest());
 	}

@@ -52,7 +52,8 @@ public class PlayerTurn : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
         // Scaled by field of view, so a zoomed view turns slower. A 100 px offset at FOV 60 gives
         // atan(0.2), about 11.3°.
         rotationX = Mathf.Atan((centerCrosshair.GetComponent<Image>().rectTransform.position.y - position.y) * cameraFieldOfView / 30000) * Mathf.Rad2Deg;
-        rotationY = camGun.transform.localRotation.x +
+        // Yaw follows the finger's sideways move alone.
+        rotationY =
             Mathf.Atan((position.x - centerCrosshair.GetComponent<Image>().rectTransform.position.x) * cameraFieldOfView / 30000) * Mathf.Rad2Deg;
 
         // Yaw is applied to the parent and pitch to the child, so pitch stays in the turned frame.

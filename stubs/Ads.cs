@@ -53,6 +53,8 @@ namespace GoogleMobileAds.Api
             Engine.Report("[ad] AdMob interstitial " + adUnitId);
             loaded = false;
         }
+
+        public void Destroy() { loaded = false; }
     }
 
     public class BannerView

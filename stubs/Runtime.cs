@@ -114,6 +114,16 @@ namespace UnityEngine
             dirty = true;
         }
 
+        public static bool HasKey(string key)
+        {
+            return values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            dirty |= values.Remove(key);
+        }
+
         public static void DeleteAll()
         {
             values.Clear();

@@ -88,7 +88,8 @@ public class MapTests
     {
         using var play = new Play(("GunLock4", 1), ("GunEquip2", 4));
         play.Mission(0);
-        play.Do("turn 100 0", "wait 1");
+        // Looking down and back up leaves the heading as it was.
+        play.Do("turn 0 -300", "wait 1", "turn 0 300", "wait 1", "turn 100 0", "wait 1");
         Assert.InRange(Play.Hero.transform.eulerAngles.y, 11.2f, 11.4f);
         play.Do("click HeroController.ClickImplicitGun");
         Assert.Equal(60, Camera("GunCamera").fieldOfView);
@@ -279,6 +280,8 @@ public class MapTests
             Assert.True(Play.Shown("ButtonStartEndless"));
             var ai = Play.Enemies.Select(e => e.GetComponent<EnemyAI>()).ToArray();
             var before = ai.Select(a => (a.hitchFire, a.enemyDam)).ToArray();
+            // The first wave is not scaled as a mission.
+            Assert.All(before, b => Assert.Equal((2f, 2), b));
             play.Do("click GameManager.GamePlay", "click GameManager.Click_KillAllBySystem");
             Assert.Equal("Kill : 6", Play.Text("Time"));
             Assert.Empty(Play.Enemies);

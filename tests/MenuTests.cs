@@ -80,9 +80,9 @@ public class MenuTests
     }
 
     [Fact]
-    public void EndlessMap2OpensFrom11UnlockedLevels()
+    public void EndlessMap2OpensFrom13UnlockedLevels()
     {
-        using (var play = new Play(Unlocked(10)))
+        using (var play = new Play(Unlocked(12)))
         {
             play.Do("click MainMenu.ClickEndlessMode 2", "wait 0.1");
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
@@ -90,7 +90,7 @@ public class MenuTests
             Assert.Equal("Map1", SceneManager.GetActiveScene().name);
             Assert.Equal(1, Play.Pref("EndlessMode"));
         }
-        using (var play = new Play(Unlocked(11)))
+        using (var play = new Play(Unlocked(13)))
         {
             play.Do("click MainMenu.ClickEndlessMode 2", "wait 0.1");
             Assert.Equal("Map2", SceneManager.GetActiveScene().name);
@@ -134,6 +134,9 @@ public class MenuTests
         foreach (int gun in new[] { 1, 3, 0 }) play.Do("click MainMenu.ClickGun " + gun, "click MainMenu.CLickBuy_or_EquipGun");
         Assert.Equal(new[] { 0, -1, -1 }, new[] { "GunEquip1", "GunEquip2", "GunEquip3" }.Select(Play.Pref));
         Assert.True(Play.Shown("PanelWarningNoGun"));
+        // An emptied slot selects nothing.
+        play.Do("click MainMenu.ClickGun 3", "click MainMenu.ClickGunEquip 2");
+        Assert.Equal("Assault Rifle", Play.Text("Type"));
     }
 
     [Fact]
@@ -212,12 +215,21 @@ public class MenuTests
     [Fact]
     public void BackInTheMenuTheBonusGunIsTakenBack()
     {
-        using var play = new Play(("IndexGunFreeNext", 3), ("MaxAmmoStart4", 40));
-        play.Do("click MainMenu.ClickGun 3");
-        Assert.Equal("Free and full ammo in next lv", Play.Text("Price"));
-        play.Do("click MainMenu.CLickBuy_or_EquipGun", "click MainMenu.ClickLevel 0", "wait 6", "click GameManager.ClickHome", "wait 0.1");
-        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-        Assert.Equal(new[] { -1, 40, -1 }, new[] { "GunEquip2", "MaxAmmoStart4", "IndexGunFreeLast" }.Select(Play.Pref));
-        Assert.False(Play.Find("Equip2").GetComponent<Image>().enabled);
+        using (var play = new Play(("IndexGunFreeNext", 3), ("MaxAmmoStart4", 40)))
+        {
+            // Looked at twice, the bonus gun still gives back its own ammo.
+            play.Do("click MainMenu.ClickGun 3", "click MainMenu.ClickGun 1", "click MainMenu.ClickGun 3");
+            Assert.Equal("Free and full ammo in next lv", Play.Text("Price"));
+            play.Do("click MainMenu.CLickBuy_or_EquipGun", "click MainMenu.ClickLevel 0", "wait 6", "click GameManager.ClickHome", "wait 0.1");
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal(new[] { -1, 40, -1 }, new[] { "GunEquip2", "MaxAmmoStart4", "IndexGunFreeLast" }.Select(Play.Pref));
+            Assert.False(Play.Find("Equip2").GetComponent<Image>().enabled);
+        }
+        // Never looked at in the store, it keeps its ammo.
+        using (var play = new Play(("IndexGunFreeNext", 3), ("MaxAmmoStart4", 40)))
+        {
+            play.Do("click MainMenu.ClickLevel 0", "wait 6", "click GameManager.ClickHome", "wait 0.1");
+            Assert.Equal(40, Play.Pref("MaxAmmoStart4"));
+        }
     }
 }

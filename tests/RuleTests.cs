@@ -72,6 +72,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void RecoilRecoversBetweenBursts()
+    {
+        using var play = new Play();
+        play.Mission(0);
+        Transform camera = Play.Find("GunCamera").transform, aim = Play.Find("TurnPoint").transform;
+        play.Do("click HeroController.ClickNextGun", "click HeroController.ClickFire", "wait 1.3", "click HeroController.EndFire", "wait 2");
+        // After a rest, the first shot kicks 1 degree (0.5 left over and 0.5), not the burst's full 2.
+        play.Do("click HeroController.ClickFire");
+        Assert.InRange(Vector3.Angle(camera.forward, aim.forward), 0.9f, 1.1f);
+        play.Do("click HeroController.EndFire");
+    }
+
+    [Fact]
     public void AnEndlessReviveWhileTheWaveIsAwayStillBringsItBack()
     {
         using var play = new Play(("SaveMeFree", 1));
