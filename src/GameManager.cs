@@ -189,51 +189,51 @@ public class GameManager : MonoBehaviour
         // Goals are read from keys such as "Mission 3.1.Value" and "Mission 3.1.Name". A missing
         // key gives 0, which matches no case and leaves the label empty.
         string valueString = PlayerPrefs.GetInt("Mission " + levelChoose + "." + mission + ".Value", 0) + string.Empty;
-        switch (PlayerPrefs.GetInt("Mission " + levelChoose + "." + mission + ".Name", 0))
+        switch ((MissionController.Mission)PlayerPrefs.GetInt("Mission " + levelChoose + "." + mission + ".Name", 0))
         {
-            case 1:
+            case MissionController.Mission.Kill_With_Pistol:
                 missionString = "Terrorists killed with pistol";
                 isMissionPistol = true;
                 break;
-            case 2:
+            case MissionController.Mission.Kill_With_Shotgun:
                 missionString = "Terrorists killed with shot gun";
                 isMissionShotGun = true;
                 break;
-            case 3:
+            case MissionController.Mission.Kill_With_Sniper:
                 missionString = "Terrorists killed with sniper rifle";
                 isMissionSniper = true;
                 break;
-            case 4:
+            case MissionController.Mission.Kill_With_AssaultRifle:
                 missionString = "Terrorists killed with assault rifle";
                 isMissionAssault = true;
                 break;
-            case 5:
+            case MissionController.Mission.Kill_With_Grenade:
                 missionString = "Terrorists killed with grenade";
                 isMissionGrenade = true;
                 break;
-            case 6:
+            case MissionController.Mission.Kill_With_Knife:
                 missionString = "Terrorists killed with knife";
                 isMissionKnife = true;
                 break;
-            case 7:
+            case MissionController.Mission.Kill_With_NumberAmmo:
                 missionString = "Total bullets use less";
                 isMissionAmmo = true;
                 break;
-            case 8:
+            case MissionController.Mission.Complete_With_TimeLeft:
                 missionString = "Complete mission before time down";
                 valueString += "s";
                 // For the time goal, the stored value is the countdown length in seconds.
                 totalTime = PlayerPrefs.GetInt("Mission " + levelChoose + "." + mission + ".Value", 0);
                 isMissionTime = true;
                 break;
-            case 9:
+            case MissionController.Mission.Complete_Full_Health:
                 missionString = "Complete mission with full health";
                 valueString = string.Empty;
                 break;
-            case 10:
+            case MissionController.Mission.Number_HeadShot:
                 missionString = "Headshot killed";
                 break;
-            case 11:
+            case MissionController.Mission.Fire_Acctually:
                 missionString = "Shooting accuracy";
                 valueString += "%";
                 isMissionAcctually = true;
@@ -575,9 +575,9 @@ public class GameManager : MonoBehaviour
             for (int i = 1; i < 3; i++)
             {
                 valueC = PlayerPrefs.GetInt("Mission " + levelChoose + "." + i + ".Value", 0);
-                switch (PlayerPrefs.GetInt("Mission " + levelChoose + "." + i + ".Name", 0))
+                switch ((MissionController.Mission)PlayerPrefs.GetInt("Mission " + levelChoose + "." + i + ".Name", 0))
                 {
-                    case 1:
+                    case MissionController.Mission.Kill_With_Pistol:
                         valueString = numberKillPistol + " / " + valueC;
                         if (isWin && numberKillPistol >= valueC)
                         {
@@ -589,7 +589,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 2:
+                    case MissionController.Mission.Kill_With_Shotgun:
                         valueString = numberKillShotgun + " / " + valueC;
                         if (isWin && numberKillShotgun >= valueC)
                         {
@@ -601,7 +601,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 3:
+                    case MissionController.Mission.Kill_With_Sniper:
                         valueString = numberKillSniper + " / " + valueC;
                         if (isWin && numberKillSniper >= valueC)
                         {
@@ -613,7 +613,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 4:
+                    case MissionController.Mission.Kill_With_AssaultRifle:
                         valueString = numberKillAssault + " / " + valueC;
                         if (isWin && numberKillAssault >= valueC)
                         {
@@ -625,7 +625,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 5:
+                    case MissionController.Mission.Kill_With_Grenade:
                         valueString = numberKillGrenade + " / " + valueC;
                         if (isWin && numberKillGrenade >= valueC)
                         {
@@ -637,7 +637,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 6:
+                    case MissionController.Mission.Kill_With_Knife:
                         valueString = numberKillKnife + " / " + valueC;
                         if (isWin && numberKillKnife >= valueC)
                         {
@@ -649,7 +649,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 7:
+                    case MissionController.Mission.Kill_With_NumberAmmo:
                         // The ammo goal passes when shots fired stay at or under the value.
                         valueString = numberFire + " / " + valueC;
                         if (isWin && numberFire <= valueC)
@@ -662,7 +662,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 8:
+                    case MissionController.Mission.Complete_With_TimeLeft:
                         valueString = valueC + "s";
                         // The time goal only needs a win. If time runs out, the revive panel comes
                         // up, and declining it ends the mission as lost.
@@ -676,7 +676,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 9:
+                    case MissionController.Mission.Complete_Full_Health:
                         valueString = string.Empty;
                         if (isWin && hero.GetComponent<HeroHealth>().currentHealth == hero.GetComponent<HeroHealth>().maxHealth)
                         {
@@ -688,7 +688,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 10:
+                    case MissionController.Mission.Number_HeadShot:
                         valueString = numberKillHeadshot + " / " + valueC;
                         if (isWin && numberKillHeadshot >= valueC)
                         {
@@ -700,7 +700,7 @@ public class GameManager : MonoBehaviour
                             starEnd[i].sprite = blackStar;
                         }
                         break;
-                    case 11:
+                    case MissionController.Mission.Fire_Acctually:
                         valueString = percentAcctually + "%";
                         if (isWin && percentAcctually >= valueC)
                         {
