@@ -112,7 +112,7 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         // su dung tao ra map
-        GameObject map = Instantiate(mapPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        Instantiate(mapPrefab, Vector3.zero, Quaternion.identity);
         // The time scale is reset because pause or help may have left it at 0 when the scene was
         // reloaded.
         Time.timeScale = 1;
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
         }
         // Goal 1 fills label slots 0, 2 and 4, and goal 2 fills 1, 3 and 5. Only the first slot of
         // each gets the target value. EndMission later fills the others with the result.
-        uiManager.SetTextMission((mission - 1), missionString, valueString + string.Empty);
+        uiManager.SetTextMission((mission - 1), missionString, valueString);
         uiManager.SetTextMission((mission + 1), missionString, string.Empty);
         uiManager.SetTextMission((mission + 3), missionString, string.Empty);
     }
@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
     public void GamePlay()
     {
         isGameEnd = false;
-        (hero.GetComponent("HeroController") as HeroController).enabled = true;
+        hero.GetComponent<HeroController>().enabled = true;
         panelPlay.SetActive(true);
         panelMissionStart.SetActive(false);
         panelMissionWin.SetActive(false);

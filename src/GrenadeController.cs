@@ -52,7 +52,7 @@ public class GrenadeController : MonoBehaviour
                 {
                     // Damage drops by up to 70 across the radius. With 100 damage and radius 5, an
                     // enemy 2.5 away takes 65.
-                    dameEnemy = (float)dameBoom - 70 * (distance / radius);
+                    dameEnemy = dameBoom - 70 * (distance / radius);
                 }
                 eneHealth.TakeDame(2,Mathf.RoundToInt(dameEnemy), WeaponDetails.GunType.Grenade);
                 eneHealth.isTakeDame = true;

@@ -130,7 +130,7 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        // By class name, as GetComponent("HeroController") asks.
+        // By class name, as the start's clicks ask.
         public Component GetComponent(string type)
         {
             return components.FirstOrDefault(c => c.GetType().Name == type);
