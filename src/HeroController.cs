@@ -177,10 +177,10 @@ public class HeroController : MonoBehaviour
         if (isFalling && Physics.OverlapSphere(checkGround.transform.position, 0.05f, shootableMask).Length != 0 )
         {
             isFalling = false;
-            int heart = (int)(pointJumpStart.y - transform.position.y);
-            if (heart > 10)
+            int fallHeight = (int)(pointJumpStart.y - transform.position.y);
+            if (fallHeight > 10)
             {
-                heroHealth.Takedame(heart * 2);
+                heroHealth.Takedame(fallHeight * 2);
             }
         }
         // Leaving the ground records the start height. Landing must be checked first so one frame
@@ -523,7 +523,7 @@ public class HeroController : MonoBehaviour
 
 	#endregion
 
-	#region dogameobjsgame
+	#region damage
     private void DoDame(int _index, Transform obj)
     {
         EnemyHealth enemy = obj.GetComponent<EnemyHealth>();

@@ -105,13 +105,12 @@ public class UIManager : MonoBehaviour
         textTotalCoin.text = total + " coins";
     }
     /// <summary>
-    /// The hide flag is passed straight to SetActive, so true shows the icon and counter and false
-    /// hides them. The counter text is updated in both cases.
+    /// isShow shows or hides the icon and counter. The counter text is updated in both cases.
     /// </summary>
-    public void SetTextNumberEnemy(bool hide, int number, int total)
+    public void SetTextNumberEnemy(bool isShow, int number, int total)
     {
-        imgIconEnemy.gameObject.SetActive(hide);
-        textNumberEnemy.gameObject.SetActive(hide);
+        imgIconEnemy.gameObject.SetActive(isShow);
+        textNumberEnemy.gameObject.SetActive(isShow);
         textNumberEnemy.text = number + " / " + total;
     }
     /// <summary>
